@@ -119,7 +119,7 @@ public class AudioManager : MonoBehaviour {
 					// are not added to fxAudioList twice.
 					if(string.IsNullOrEmpty(audioShot.audioName))
 					{
-						audioShot.name = audioCount + string.Empty;
+						audioShot.audioName = audioCount + string.Empty;
 						audioCount++;
 						fxAudioList.Add(trans.GetComponent<AudioSource>());
 					}

@@ -10,7 +10,7 @@ public class GameCenter : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        
+        Social.localUser.Authenticate(HandleAuthenticated);
     }
 
     void HandleAuthenticated(bool success)

@@ -1,0 +1,15 @@
+/// <summary>
+/// The game's states. GameMenu is 0 (RunManager and BGMoveController test state 0 for the menu);
+/// GameIdel shares its value, so an ad that ends in GameIdel counts as started from the menu.
+/// </summary>
+public enum Set_GameSate
+{
+	GameMenu = 0,
+	GameIdel = GameMenu,
+	Ready,
+	GamePlaying,
+	GamePause,
+	GameWait,
+	GameOver,
+	Null
+}
