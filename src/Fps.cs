@@ -28,7 +28,8 @@ public class Fps : MonoBehaviour
         timeleft -= Time.deltaTime;
         // Dividing by timeScale-scaled deltaTime keeps the figure true to real frames when time is
         // scaled; at timeScale 0 each sample adds 0.
-        accum += Time.timeScale / Time.deltaTime;
+        if (Time.timeScale > 0)
+            accum += Time.timeScale / Time.deltaTime;
         ++frames;
  
         if (timeleft <= 0.0)

@@ -115,6 +115,7 @@ public class GameController : MonoBehaviour {
 	private void Start () {
 		AudioManager.instance.PlayMusicSoundOverlap ("BG1", true);
 		CreatePlayer ();
+		UpdateGlodsLabel ();
 		startBtn.GetComponent<UIButton>().enabled = false;
 		GameAttribute.gameAttribute.gameState = Set_GameSate.GameMenu;
 		RunManager.Call ().jiasuEffect.SetActive (false);
@@ -338,9 +339,6 @@ public class GameController : MonoBehaviour {
 			} 
 		}
 		ComboTime1 = Time.time;
-		
-		GameAttribute.gameAttribute.score += (int)addScore;
-		StarLabel.text = GameAttribute.gameAttribute.score.ToString ();
 		
 		GameAttribute.gameAttribute.score += (int)addScore;
 		StarLabel.text = GameAttribute.gameAttribute.score.ToString ();

@@ -486,7 +486,7 @@ public class PlayerController : MonoBehaviour
     {
         for (int j = 0; j < 4; j++)
         {
-            for (int k = 0; k < 2; k++)
+            for (int k = 1; k >= 0; k--)
             {
                 if (name == ImportantCubeNameCache[j, 0])
                 {

@@ -8,6 +8,9 @@ public class SkeletonAnimation : MonoBehaviour
 	public float timeScale = 1f;
 	public Spine.AnimationState state = new Spine.AnimationState();
 
+	// Each skeleton gets its own state, so a copy does not share its prefab's.
+	void Awake() { Reset(); }
+
 	// The animation playing on track 0.
 	public string AnimationName { get { return state.Current(0); } }
 

@@ -1,5 +1,6 @@
 // Stand-in for the Vungle ad SDK (not the SDK; lets the game's scripts run).
-// A plain ad service: once initialised an ad is always available and every ad is watched to the end.
+// A plain ad service: once initialised an ad is always available and every ad is watched to the end; the ad
+// shows after playAd returns, so its events come in the next frame.
 using System;
 using UnityEngine;
 
@@ -14,6 +15,7 @@ public class AdFinishedEventArgs : EventArgs
 public static class Vungle
 {
 	static bool initialised;
+	static Action showing;
 
 	public static event Action onAdStartedEvent;
 	public static event Action<AdFinishedEventArgs> onAdFinishedEvent;
@@ -21,7 +23,7 @@ public static class Vungle
 
 	static Vungle()
 	{
-		Engine.Unloaded += () => { initialised = false; onAdStartedEvent = null; onAdFinishedEvent = null; adPlayableEvent = null; };
+		Engine.Unloaded += () => { initialised = false; onAdStartedEvent = null; onAdFinishedEvent = null; adPlayableEvent = null; Engine.Tweens -= showing; };
 	}
 
 	public static void init(string androidAppId, string iosAppId, string windowsAppId)
@@ -35,7 +37,11 @@ public static class Vungle
 	public static void playAd(bool incentivized, string user, int orientation)
 	{
 		if (!initialised) return;
-		onAdStartedEvent?.Invoke();
-		onAdFinishedEvent?.Invoke(new AdFinishedEventArgs { TimeWatched = 15, TotalDuration = 15, IsCompletedView = true });
+		Engine.Tweens += showing = () =>
+		{
+			Engine.Tweens -= showing;
+			onAdStartedEvent?.Invoke();
+			onAdFinishedEvent?.Invoke(new AdFinishedEventArgs { TimeWatched = 15, TotalDuration = 15, IsCompletedView = true });
+		};
 	}
 }
