@@ -9,7 +9,6 @@ using Xunit;
 // 25 (DOTweenAnimationExtensions.IsSameOrSubclassOf).
 public class AdsSocialTests : SceneTest
 {
-	static bool Active(string path) { return Scene.Root.transform.Find(path).gameObject.activeSelf; }
 	static int Coins { get { return GameData.LoadGolds(); } }
 
 	void Menu(int coins)

@@ -6,9 +6,6 @@ using Xunit;
 // stage order (RunManager) they rest on.
 public class LaunchRunTests : SceneTest
 {
-	static GameAttribute Game { get { return GameAttribute.gameAttribute; } }
-	static RunManager Run { get { return RunManager.Call(); } }
-	static bool Active(string path) { return Scene.Root.transform.Find(path).gameObject.activeSelf; }
 	static string At(GameObject go) { var (c, r) = Commands.Cell(go.transform.localPosition); return "@" + c + "," + r; }
 
 	[Fact]

@@ -6,16 +6,6 @@ using Xunit;
 // Jobs 9 (pause and resume), 10 (home and restart from pause), 14 (help), 20 (scene look), 23 (exit).
 public class MenuTests : SceneTest
 {
-	static GameAttribute Game { get { return GameAttribute.gameAttribute; } }
-	static RunManager Run { get { return RunManager.Call(); } }
-	static bool Active(string path) { return Scene.Root.transform.Find(path).gameObject.activeSelf; }
-
-	void StartRun(float seconds)
-	{
-		Prefs("NewbieGuide", 3);
-		Load();
-		Do("wait 0.5", "click StartButton", "wait " + seconds);
-	}
 
 	void AssertPaused(bool paused)
 	{
@@ -27,7 +17,7 @@ public class MenuTests : SceneTest
 	[Fact]
 	public void PauseStopsTimeAndResumeCountsDownThenPlayGoesOn()
 	{
-		StartRun(2);
+		StartRun(seconds: 2);
 		Do("click PauseBtn", "wait 1.5");
 		AssertPaused(true);
 		float distance = Run.TravelDistance;
@@ -56,7 +46,7 @@ public class MenuTests : SceneTest
 	[Fact]
 	public void HomeFromPauseResetsMapToMenuAndRestartRunsAfresh()
 	{
-		StartRun(3);
+		StartRun(seconds: 3);
 		Do("click @8,5", "click PauseBtn", "wait 1.5", "click HomeBtn", "wait 1.5");
 		Assert.Equal(Set_GameSate.GameMenu, Game.gameState);
 		Assert.Equal(1f, Time.timeScale);

@@ -18,13 +18,8 @@ public class MovementTests : SceneTest
 		return "@" + (c + dc) + "," + (r - 1 + dr);
 	}
 
-	void StartRun()
-	{
-		Prefs("NewbieGuide", 3);
-		Load();
-		// Past stage 0's speed change (its map's 97th cell), which sets the gravity back.
-		Do("wait 0.5", "click StartButton", "wait 4");
-	}
+	// Past stage 0's speed change (its map's 97th cell), which sets the gravity back.
+	void StartRun() { StartRun(seconds: 4); }
 
 	[Fact]
 	public void BlockAheadMakesPlayerJumpLandingRunsLeavingLastBlockFalls()

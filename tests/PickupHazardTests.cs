@@ -9,17 +9,7 @@ using Xunit;
 /// </summary>
 public abstract class RunSceneTest : SceneTest
 {
-	protected static GameAttribute Game { get { return GameAttribute.gameAttribute; } }
 	protected static float Distance { get { return RunManager.Call().TravelDistance; } }
-
-	// A later launch (tutorial done) with these coins; the run started and going.
-	protected void StartRun(int coins)
-	{
-		Prefs("NewbieGuide", 3);
-		Prefs("Golds", coins);
-		Load();
-		Do("wait 0.5", "click StartButton", "wait 1");
-	}
 
 	// Plays on until the map brings an object with this tag or prefab name ("RockFall", "RockFall2", ...) that
 	// is not used yet; returns its name for the commands.

@@ -25,6 +25,15 @@ public abstract class SceneTest : IDisposable
 		commands = new Commands(output);
 	}
 
+	// A later launch (tutorial done) with these coins; the run started and going for that many seconds.
+	protected void StartRun(int coins = 0, float seconds = 1)
+	{
+		Prefs("NewbieGuide", 3);
+		Prefs("Golds", coins);
+		Load();
+		Do("wait 0.5", "click StartButton", "wait " + seconds);
+	}
+
 	protected void Do(params string[] lines)
 	{
 		foreach (string line in lines)
@@ -36,6 +45,13 @@ public abstract class SceneTest : IDisposable
 	protected GameObject Find(string nameOrPath) { return Commands.Find(nameOrPath); }
 
 	protected string Label(string nameOrPath) { return Find(nameOrPath).GetComponent<UILabel>().text; }
+
+	// Whether the object at that path under the UI root is active, found or not.
+	protected static bool Active(string path) { return Scene.Root.transform.Find(path).gameObject.activeSelf; }
+
+	protected static GameAttribute Game { get { return GameAttribute.gameAttribute; } }
+
+	protected static RunManager Run { get { return RunManager.Call(); } }
 
 	public void Dispose()
 	{
