@@ -6,7 +6,6 @@ using Xunit;
 // Jobs 9 (pause and resume), 10 (home and restart from pause), 14 (help), 20 (scene look), 23 (exit).
 public class MenuTests : SceneTest
 {
-
 	void AssertPaused(bool paused)
 	{
 		Assert.Equal(paused ? Set_GameSate.GamePause : Set_GameSate.GamePlaying, Game.gameState);
