@@ -1,7 +1,6 @@
 // Scene, UI part: the NGUI panels under the UI Root, with the names and paths the scripts look up.
 // Panels that slide in rest off screen where their tweens send them back: EndPanel and ResPanel at world
 // y -2, PausePanel at y 2; the toolbar's left column at world x -2.
-using System;
 using DG.Tweening;
 using UnityEngine;
 

@@ -6,7 +6,6 @@ using Xunit;
 // buying rule (the coins must cover an unowned item; an owned one goes into use for nothing).
 public class ShopSoundTests : SceneTest
 {
-	static bool Active(string path) { return Scene.Root.transform.Find(path).gameObject.activeSelf; }
 	static string Tab(string tab) { return Scene.Root.transform.Find("ShopPanel/bg/" + tab).GetComponent<UISprite>().spriteName; }
 	static AudioSource Music { get { return AudioManager.instance.musicAudio; } }
 

@@ -6,8 +6,8 @@ using UnityEngine;
 
 namespace DG.Tweening
 {
-	public enum PathType { Linear, CatmullRom }
-	public enum PathMode { Full3D, TopDown2D }
+	public enum PathType { CatmullRom }
+	public enum PathMode { TopDown2D }
 
 	public static class DOTween
 	{

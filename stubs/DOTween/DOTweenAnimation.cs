@@ -4,14 +4,13 @@ using UnityEngine;
 
 namespace DG.Tweening
 {
-	public enum DOTweenAnimationType { Move, LocalMove, Scale }
+	public enum DOTweenAnimationType { LocalMove, Scale }
 
 	public class DOTweenAnimation : MonoBehaviour
 	{
 		public DOTweenAnimationType animationType = DOTweenAnimationType.LocalMove;
 		public Vector3 endValueV3;
-		public float duration = 1f, delay;
-		public Ease easeType = Ease.Linear;
+		public float duration = 1f;
 		public bool isIndependentUpdate;
 
 		Tween tween;
@@ -20,11 +19,10 @@ namespace DG.Tweening
 
 		Vector3 Value
 		{
-			get { return animationType == DOTweenAnimationType.Move ? transform.position : animationType == DOTweenAnimationType.LocalMove ? transform.localPosition : transform.localScale; }
+			get { return animationType == DOTweenAnimationType.LocalMove ? transform.localPosition : transform.localScale; }
 			set
 			{
-				if (animationType == DOTweenAnimationType.Move) transform.position = value;
-				else if (animationType == DOTweenAnimationType.LocalMove) transform.localPosition = value;
+				if (animationType == DOTweenAnimationType.LocalMove) transform.localPosition = value;
 				else transform.localScale = value;
 			}
 		}
@@ -34,10 +32,8 @@ namespace DG.Tweening
 			if (tween != null) tween.Kill();
 			if (!hasStart) { startValue = Value; hasStart = true; }
 			Value = startValue;
-			Tweener t = animationType == DOTweenAnimationType.Move ? transform.DOMove(endValueV3, duration)
-				: animationType == DOTweenAnimationType.LocalMove ? transform.DOLocalMove(endValueV3, duration)
-				: transform.DOScale(endValueV3, duration);
-			tween = t.SetDelay(delay).SetEase(easeType).SetUpdate(isIndependentUpdate);
+			Tweener t = animationType == DOTweenAnimationType.LocalMove ? transform.DOLocalMove(endValueV3, duration) : transform.DOScale(endValueV3, duration);
+			tween = t.SetUpdate(isIndependentUpdate);
 		}
 	}
 }

@@ -12,34 +12,30 @@ public abstract class UITweener : MonoBehaviour
 	public Method method = Method.Linear;
 	public Style style = Style.Once;
 	public float duration = 1f;
-	public bool ignoreTimeScale; // true: runs on unscaled time
 	public List<EventDelegate> onFinished = new List<EventDelegate>();
 
 	float factor;
-	bool forward = true;
 
 	void Update()
 	{
-		float dt = ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime;
-		float step = duration > 0f ? dt / duration : 1f;
-		factor = Math.Clamp(factor + (forward ? step : -step), 0f, 1f);
+		float step = duration > 0f ? Time.deltaTime / duration : 1f;
+		factor = Math.Clamp(factor + step, 0f, 1f);
 		OnUpdate(factor);
-		if (factor == (forward ? 1f : 0f))
+		if (factor == 1f)
 		{
 			enabled = false;
 			EventDelegate.Execute(onFinished);
 		}
 	}
 
-	public void Play(bool forward = true)
+	public void Play()
 	{
-		this.forward = forward;
 		enabled = true;
 	}
 
 	public void ResetToBeginning()
 	{
-		factor = forward ? 0f : 1f;
+		factor = 0f;
 		OnUpdate(factor);
 	}
 

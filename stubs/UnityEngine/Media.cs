@@ -15,22 +15,20 @@ namespace UnityEngine
 		}
 	}
 
-	public enum WrapMode { Default = 0, Once = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
+	public enum WrapMode { PingPong }
 
 	public class Animation : Behaviour
 	{
 		public WrapMode wrapMode;
-		public bool isPlaying { get; private set; }
-		public bool Play() { isPlaying = true; return true; }
-		public void Stop() { isPlaying = false; }
+		public void Play() { }
+		public void Stop() { }
 	}
 
 	public class ParticleSystem : Component
 	{
 		public bool loop = true;
-		public bool isPlaying { get; private set; }
-		public void Play() { isPlaying = true; }
-		public void Stop() { isPlaying = false; }
+		public void Play() { }
+		public void Stop() { }
 	}
 
 	public class AudioClip : Object { }
@@ -45,11 +43,10 @@ namespace UnityEngine
 		public readonly List<string> played = new List<string>();
 		public void Play() { isPlaying = clip != null; if (clip != null) played.Add(clip.name); }
 		public void Stop() { isPlaying = false; }
-		public void PlayOneShot(AudioClip clip, float volumeScale = 1f) { if (clip != null) played.Add(clip.name); }
+		public void PlayOneShot(AudioClip clip, float volumeScale) { if (clip != null) played.Add(clip.name); }
 	}
 
-	public class Texture : Object { }
-	public class Texture2D : Texture { }
+	public class Texture2D : Object { }
 
 	public class Material : Object
 	{
@@ -71,7 +68,7 @@ namespace UnityEngine
 	// Only reached on Android, which this build never is.
 	public class AndroidJavaObject
 	{
-		public AndroidJavaObject(string className, params object[] args) { throw new PlatformNotSupportedException(className); }
+		public AndroidJavaObject(string className) { throw new PlatformNotSupportedException(className); }
 	}
 	public class AndroidJavaClass : AndroidJavaObject
 	{

@@ -35,7 +35,6 @@ namespace UnityEngine
 			t.position = position;
 			return copy;
 		}
-		public static T Instantiate<T>(T original) where T : Object { return (T)Cloner.Clone(original); }
 		public static void Destroy(Object obj, float t = 0f) { Engine.Destroy(obj, t); }
 		public static void DontDestroyOnLoad(Object target) { }
 	}
@@ -114,10 +113,8 @@ namespace UnityEngine
 		public Transform transform { get { return go.transform; } }
 		public override string name { get { return go.name; } set { go.name = value; } }
 		public string tag { get { return go.tag; } set { go.tag = value; } }
-		public Component GetComponent(Type type) { return go.GetComponent(type); }
 		public T GetComponent<T>() { return go.GetComponent<T>(); }
 		public void SendMessage(string methodName) { go.SendMessage(methodName); }
-		public void SendMessage(string methodName, object value) { go.SendMessage(methodName, value); }
 	}
 
 	public class Behaviour : Component
@@ -149,9 +146,7 @@ namespace UnityEngine
 		public void StopCoroutine(IEnumerator routine) { Engine.StopRoutines(r => r.owner == this && r.body == routine); }
 		public void StopAllCoroutines() { Engine.StopRoutines(r => r.owner == this); }
 
-		public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time, -1f); }
 		public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.AddInvoke(this, methodName, time, repeatRate); }
-		public void CancelInvoke() { Engine.invokes.RemoveAll(i => i.owner == this); }
 		public void CancelInvoke(string methodName) { Engine.invokes.RemoveAll(i => i.owner == this && i.name == methodName); }
 		public bool IsInvoking(string methodName) { return Engine.invokes.Any(i => i.owner == this && i.name == methodName); }
 	}

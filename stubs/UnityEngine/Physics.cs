@@ -21,16 +21,11 @@ namespace UnityEngine
 		public void AddForce(Vector3 force) { velocity += force * Time.deltaTime; }
 	}
 
-	public struct Ray
-	{
-		public Vector3 origin, direction;
-	}
+	public struct Ray { }
 
 	public struct RaycastHit
 	{
 		public Collider collider { get; internal set; }
-		public float distance { get; internal set; }
-		public Transform transform { get { return collider?.transform; } }
 	}
 
 	public static class Physics
@@ -54,7 +49,7 @@ namespace UnityEngine
 						&& Slab(origin.z, d.z, mid.z, half.z, ref t0, ref t1) && t0 < best)
 					{
 						best = t0;
-						hitInfo = new RaycastHit { collider = box, distance = t0 };
+						hitInfo = new RaycastHit { collider = box };
 					}
 				}
 			}

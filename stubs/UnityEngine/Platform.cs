@@ -10,9 +10,8 @@ namespace UnityEngine
 {
 	public static class Time
 	{
-		internal static double timeD, unscaledD;
+		internal static double timeD;
 		public static float time { get { return (float)timeD; } }
-		public static float unscaledTime { get { return (float)unscaledD; } }
 		public static float deltaTime { get; private set; }
 		public static float smoothDeltaTime { get { return deltaTime; } }
 		public static float unscaledDeltaTime { get; private set; }
@@ -24,19 +23,18 @@ namespace UnityEngine
 			frameCount++;
 			unscaledDeltaTime = dt;
 			deltaTime = dt * timeScale;
-			unscaledD += dt;
 			timeD += deltaTime;
 		}
 		internal static void Reset()
 		{
-			timeD = unscaledD = 0;
+			timeD = 0;
 			deltaTime = unscaledDeltaTime = 0f;
 			frameCount = 0;
 			timeScale = 1f;
 		}
 	}
 
-	public enum KeyCode { None = 0, Escape = 27, A = 97 }
+	public enum KeyCode { Escape = 27, A = 97 }
 
 	public static class Input
 	{
@@ -44,7 +42,7 @@ namespace UnityEngine
 		public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
 	}
 
-	public enum RuntimePlatform { WindowsPlayer, LinuxPlayer, IPhonePlayer, Android }
+	public enum RuntimePlatform { LinuxPlayer, Android }
 
 	public static class Application
 	{
@@ -90,7 +88,7 @@ namespace UnityEngine
 			return values.TryGetValue(key, out var s) && int.TryParse(s, NumberStyles.Integer, CultureInfo.InvariantCulture, out int v) ? v : defaultValue;
 		}
 		public static void SetInt(string key, int value) { Set(key, value.ToString(CultureInfo.InvariantCulture)); }
-		public static string GetString(string key, string defaultValue = "") { return values.TryGetValue(key, out var s) ? s : defaultValue; }
+		public static string GetString(string key) { return values.TryGetValue(key, out var s) ? s : ""; }
 		public static void SetString(string key, string value) { Set(key, value ?? ""); }
 	}
 

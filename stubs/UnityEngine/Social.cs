@@ -6,10 +6,7 @@ using UnityEngine.SocialPlatforms;
 
 namespace UnityEngine.SocialPlatforms
 {
-	public interface IUserProfile
-	{
-		string userName { get; }
-	}
+	public interface IUserProfile { }
 
 	public interface ILocalUser : IUserProfile
 	{
@@ -26,12 +23,10 @@ namespace UnityEngine
 	{
 		class LocalUser : ILocalUser
 		{
-			public string userName { get { return "Player"; } }
 			public bool authenticated { get; set; }
 			public IUserProfile[] friends { get { return new IUserProfile[0]; } }
 			public void Authenticate(Action<bool> callback) { authenticated = true; callback?.Invoke(true); }
 			public void LoadFriends(Action<bool> callback) { callback?.Invoke(true); }
-			public override string ToString() { return userName; }
 		}
 
 		static LocalUser user = new LocalUser();
