@@ -12,9 +12,7 @@ public class MovementTests : SceneTest
 	// The map cell dc columns ahead of the player and dr rows above the ground row it stands on.
 	internal static string Below(int dc, int dr = 0)
 	{
-		Transform map = Scene.Pool.transform;
-		Vector3 p = Player.transform.position - map.position;
-		var (c, r) = Commands.Cell(new Vector3(p.x / map.lossyScale.x, p.y / map.lossyScale.y, 0));
+		var (c, r) = Commands.PlayerCell();
 		return "@" + (c + dc) + "," + (r - 1 + dr);
 	}
 
