@@ -90,6 +90,33 @@ public class PickupHazardTests : RunSceneTest
 		Assert.Equal((score + 10 + 20).ToString(), Label("StarLabel"));
 	}
 
+	// The recovery and incentive maps hold lines of stars; stars taken under 0.5 s apart chain into combo bonuses.
+	[Fact]
+	public void StarLinesChainIntoComboBonuses()
+	{
+		StartRun(0);
+		Coming("Star");
+		// A recovery map's line: the label counts each star; ten in a chain, a pause, and the next one pays +50.
+		int score = Game.score;
+		for (int i = 1; i <= 10; i++)
+		{
+			Do("wait 0.2", "hit Player Star");
+			Assert.Equal((score + 10 * i).ToString(), Label("StarLabel"));
+		}
+		Assert.Empty(Pops());
+		Do("wait 0.6", "hit Player Star");
+		Assert.Equal(new[] { "+50" }, Pops());
+
+		// An incentive map's line: the 28th star of a chain pays +150 at once.
+		for (int s = 0; s < 600 && !Run.MapName.StartsWith("1122"); s++) Do("wait 0.5");
+		Coming("Star");
+		Do("wait 1");
+		for (int i = 1; i < 28; i++) Do("hit Player Star", "wait 0.1");
+		Assert.Empty(Pops());
+		Do("hit Player Star");
+		Assert.Equal(new[] { "+150" }, Pops());
+	}
+
 	// Job 6: rocks fall on cubes the player placed; four breaks within 2 s each chain to Good.
 	[Fact]
 	public void RocksBreakAddedCubesAndChainGood()
