@@ -53,6 +53,7 @@ public class AnimatorController : MonoBehaviour {
 			// Reset puts the skeleton back to its setup pose before the looping fly animation
 			// starts.
 			SkeletonAniCon.Reset();
+			SkeletonAniCon.timeScale = 1f;
 			SkeletonAniCon.state.SetAnimation(0,"fly",true);
 			isWalk			 = 	false;
 		}
@@ -80,6 +81,7 @@ public class AnimatorController : MonoBehaviour {
 	{
 		if(SkeletonAniCon.AnimationName != "die")
 		{
+			SkeletonAniCon.timeScale = 1f;
 			SkeletonAniCon.state.SetAnimation(0,"die", false);
 			isWalk			 = 	false;
 		}

@@ -198,7 +198,7 @@ public class AudioManager : MonoBehaviour {
 		{
 			foreach(AudioSource audio in fxAudioList)
 			{
-				audio.volume = 1;
+				audio.volume = fxVolume;
 			}
 		}
 	}

@@ -15,8 +15,8 @@ public class BounsAdd : MonoBehaviour {
 		// The prefab must have a TextLabel child with a UILabel or this throws.
 		bounsce.transform.FindChild ("TextLabel").GetComponent<UILabel> ().text = "+" + Score.ToString();
 
-		// On completion every child of this object is destroyed, not only this pop-up.
-		bounsce.transform.DOScale (new Vector3 (1f, 1f, 1f), 0.5f).SetEase (Ease.Linear).SetAutoKill (true).OnComplete (DestorySelf);
+		// On completion only this pop-up is destroyed.
+		bounsce.transform.DOScale (new Vector3 (1f, 1f, 1f), 0.5f).SetEase (Ease.Linear).SetAutoKill (true).OnComplete (() => Destroy (bounsce));
 
 	}
 

@@ -90,10 +90,9 @@ public class CountZero : MonoBehaviour {
 
         GameAttribute.gameAttribute.Resume();
         PlayerController.instace.setGreenBoy(true);
-        // Stopping by IEnumerator only stops that same instance; a fresh call returns a new one,
-        // so an earlier run is not stopped here.
-        StopCoroutine(GameController.instace.RebirthEffect());
-        StartCoroutine(GameController.instace.RebirthEffect());
+        // Started and stopped by name on GameController, so an earlier run is stopped here.
+        GameController.instace.StopCoroutine("RebirthEffect");
+        GameController.instace.StartCoroutine("RebirthEffect");
         if (GameAttribute.gameAttribute.speed >= 5)
         {
             PlayerController.instace.MarionetteSpeed.SetActive(true);

@@ -268,6 +268,7 @@ public class Cube : MonoBehaviour
     {
         HideObj();
 
+        myParticle = null;
         if (!GameAttribute.gameAttribute.deleyDetect)
         {
             if (typeCube == TypeCube.Star || typeCube == TypeCube.SuperStar)
@@ -301,8 +302,9 @@ public class Cube : MonoBehaviour
             }
         }        
 
-        // myParticle is assigned only in the branches above; when deleyDetect is set, or for an
-        // obstacle type, it holds a previous particle or null.
+        // No particle when deleyDetect is set or for an obstacle type.
+        if (myParticle == null)
+            yield break;
         myParticle.localPosition = new Vector3(myTransform.localPosition.x + 45f, myTransform.localPosition.y + 45f, 0.0f);
         yield return new WaitForSeconds(0.5f);
         if (myParticle.gameObject.activeSelf)
@@ -362,7 +364,7 @@ public class Cube : MonoBehaviour
     //Cube has been Lost Hp
     public void LoseLife()
     {
-        if (HP > 0)
+        if (HP > 1)
         {
             HP--;
         }
@@ -420,7 +422,7 @@ public class Cube : MonoBehaviour
     /// </summary>
     public void SetRockParameter()//依据速度调整下落速度和周期
     {
-        string nowSpeed = GameAttribute.gameAttribute.speed.ToString();
+        string nowSpeed = GameAttribute.gameAttribute.speed.ToString(System.Globalization.CultureInfo.InvariantCulture);
         switch (nowSpeed)
         {
             case "4":

@@ -165,8 +165,8 @@ public class GameController : MonoBehaviour {
 			RunManager.Call ().MapStart ();
 			MemuPanel.GetComponent<MemuPanelCon>().hideWatchTvBtn();
 			MemuPanel.GetComponent<MemuPanelCon>().PlayCloseButtonAni();
-			StopCoroutine (PlayCutScences());
-			StartCoroutine (PlayCutScences ());
+			StopCoroutine ("PlayCutScences");
+			StartCoroutine ("PlayCutScences");
 		}
 	}	
 	
@@ -186,7 +186,7 @@ public class GameController : MonoBehaviour {
 		}
 	}
 	public void CloseCutScences(){
-		StopCoroutine (PlayCutScences());
+		StopCoroutine ("PlayCutScences");
 		CutScencePanel.GetComponent<CutScences> ().Reset ();
 		CutScencePanel.gameObject.SetActive (false);
 		PlayerController.instace.setGreenBoy (true);
@@ -635,7 +635,7 @@ public class GameController : MonoBehaviour {
 		ScenceChangeTime = time;
 		scenceChangeTex.gameObject.SetActive (true);
 		scenceChangeTex.alpha = 1.0f;
-		StartCoroutine (ScenceChange());
+		StartCoroutine ("ScenceChange");
 	}
 	
 	/// <summary>

@@ -191,16 +191,18 @@ public class MemuPanelCon : MonoBehaviour
         FKJJJTTT.Reset();
         FKJJJTTT.state.SetAnimation(0, "jinru", false);        
 
-        // The tweens are appended one after another at 0.1 s each, so the row finishes in 0.3 s.
+        // The tweens are appended one after another at 0.1 s each, so the row finishes in 0.4 s.
         // SetUpdate(true) runs them on unscaled time, so they play even when Time.timeScale is 0.
         Sequence sq = DOTween.Sequence();                
-        Tweener t1 = mallButton.DOLocalMove(AndroidEndPosArr[1], 0.1f).SetAutoKill(true).SetUpdate(true).SetEase(Ease.Linear);
+        Tweener t1 = mallButton.DOLocalMove(AndroidEndPosArr[0], 0.1f).SetAutoKill(true).SetUpdate(true).SetEase(Ease.Linear);
+        Tweener t4 = likeButton.DOLocalMove(AndroidEndPosArr[1], 0.1f).SetAutoKill(true).SetUpdate(true).SetEase(Ease.Linear);
         Tweener t2 = MisButton.DOLocalMove(AndroidEndPosArr[2], 0.1f).SetAutoKill(true).SetUpdate(true).SetEase(Ease.Linear);
         // TweenClose fires from t3's OnComplete and again from the appended callback. The second
         // call only sets the same state again.
         Tweener t3 = helpButton.DOLocalMove(AndroidEndPosArr[3], 0.1f).SetAutoKill(true).SetUpdate(true).SetEase(Ease.Linear).OnComplete(TweenClose);  
 
         sq.Append(t1);
+        sq.Append(t4);
         sq.Append(t2);
         sq.Append(t3).AppendCallback(TweenClose);
     }
@@ -218,7 +220,8 @@ public class MemuPanelCon : MonoBehaviour
         btnMask.gameObject.SetActive(true);
         
         Sequence sq = DOTween.Sequence();
-        Tweener t1 = mallButton.DOLocalMove(AndroidStartPosArr[1], 0.1f).SetAutoKill(true).SetUpdate(true).SetEase(Ease.Linear);
+        Tweener t1 = mallButton.DOLocalMove(AndroidStartPosArr[0], 0.1f).SetAutoKill(true).SetUpdate(true).SetEase(Ease.Linear);
+        Tweener t4 = likeButton.DOLocalMove(AndroidStartPosArr[1], 0.1f).SetAutoKill(true).SetUpdate(true).SetEase(Ease.Linear);
         Tweener t2 = MisButton.DOLocalMove(AndroidStartPosArr[2], 0.1f).SetAutoKill(true).SetUpdate(true).SetEase(Ease.Linear);
         // t3's OnComplete calls TweenClose and re-enables StartButton. The sequence's TweenClose1
         // runs after it, so the button ends hidden.
@@ -226,6 +229,7 @@ public class MemuPanelCon : MonoBehaviour
          
 
         sq.Append(t1);
+        sq.Append(t4);
         sq.Append(t2);
         sq.Append(t3).AppendCallback(TweenClose1);
     }

@@ -215,7 +215,7 @@ public class PlayerController : MonoBehaviour
             myTransform.FindChild("Magnet").gameObject.SetActive(true);
             GameAttribute.gameAttribute.magnetBool = true;
             timeMagnet = time;
-            StartCoroutine(CancleMagnet());
+            StartCoroutine("CancleMagnet");
         }
     }
 

@@ -43,7 +43,9 @@ public class RockFall : MonoBehaviour
 
     public void Reset()
     {
-        StartCoroutine(RockEffect());
+        // Runs on RunManager: despawning the rock below deactivates it, which would stop the
+        // coroutine before the burst is despawned.
+        RunManager.Call().StartCoroutine(RockEffect());
     }
 
     IEnumerator RockEffect()

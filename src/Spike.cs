@@ -158,8 +158,9 @@ public class Spike : MonoBehaviour
 
 					spikeEffectPos = new Vector3(other.gameObject.transform.position.x + 0.125f, other.gameObject.transform.position.y, other.gameObject.transform.position.z);
 					StopCoroutine(playSpikeEffet());
-					// The effect stays for 0.2 s before returning to the pool.
-					StartCoroutine(playSpikeEffet());
+					// The effect stays for 0.2 s before returning to the pool; it runs on RunManager, since
+					// SpikeReset deactivates this spike.
+					RunManager.Call().StartCoroutine(playSpikeEffet());
 					SpikeReset();
 				}
 			}

@@ -64,9 +64,10 @@ public class ToolBarControll : MonoBehaviour
     /// staying open.
     /// </summary>
     void ResetBtn() {
-        mangetBtn.enabled = true;
-        godBtn.enabled = true;
-        shliedBtn.enabled = true;
+        // Only what the coins cover and no running countdown or shield (its mask) holds.
+        mangetBtn.enabled = GameAttribute.gameAttribute.Glods >= magnetPrice && !mask1.gameObject.activeSelf;
+        godBtn.enabled = GameAttribute.gameAttribute.Glods >= godPrice && !mask3.gameObject.activeSelf;
+        shliedBtn.enabled = GameAttribute.gameAttribute.Glods >= shliedPrice && !mask2.gameObject.activeSelf;
         //关闭菜单
         if (GameAttribute.gameAttribute.gameState == Set_GameSate.GameOver || GameAttribute.gameAttribute.gameState == Set_GameSate.GamePause || GameAttribute.gameAttribute.gameState == Set_GameSate.GameWait)
         {
@@ -189,11 +190,9 @@ public class ToolBarControll : MonoBehaviour
     //开始播放持续时间
     public void StartButtonEffect(int magnetTime)
     {
-        // The name-based StopCoroutine call cannot stop a coroutine started from an IEnumerator
-        // call. A repeated purchase may therefore leave an older mask loop running alongside the
-        // new one.
+        // Started by name, so a repeated purchase stops the older mask loop.
         StopCoroutine("mangetBtnEffect");
-        StartCoroutine(mangetBtnEffect(magnetTime));
+        StartCoroutine("mangetBtnEffect", (float)magnetTime);
 
         mask1.gameObject.SetActive(true);
         mangetBtn.enabled = false;
@@ -234,7 +233,7 @@ public class ToolBarControll : MonoBehaviour
         StopCoroutine("godBtnEffect");
         // Invincibility display length is fixed at 6 seconds here and in the timer below, separate
         // from godDurationTime.
-        StartCoroutine(godBtnEffect(6));
+        StartCoroutine("godBtnEffect", 6f);
 
         mask3.gameObject.SetActive(true);
         godBtn.enabled = false;

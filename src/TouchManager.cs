@@ -111,7 +111,7 @@ public class TouchManager : MonoBehaviour {
 			// Casts from just inside the cell. Any hit means the cell is occupied, so a cube is
 			// only created on a miss.
 			Vector3 touchRayPosition = touch.transform.position + new Vector3 (0.1f, 0.1f, 0);
-			if (Physics.Raycast (touchRayPosition, touchRayPosition + Vector3.forward, out myRaycastHit, 0.44f)) {
+			if (Physics.Raycast (touchRayPosition, Vector3.forward, out myRaycastHit, 0.44f)) {
 				if (myRaycastHit.collider.tag == "Star" || myRaycastHit.collider.tag == "SuperStar") {
 					AudioManager.instance.PlayFxSound("ClickStar");
 					myRaycastHit.collider.GetComponent<Cube>().StarShake ();
@@ -141,7 +141,8 @@ public class TouchManager : MonoBehaviour {
 	}
     private System.Collections.IEnumerator InitEffect(Vector3 position)
     {
-        addEffect = RunManager.Call().SpawnPool.Spawn("CubeCreate");
+        // Each run keeps its own effect, so a second cube within 0.2 s does not take over the first's.
+        Transform addEffect = RunManager.Call().SpawnPool.Spawn("CubeCreate");
         //效果
         setCubeEffect(addEffect, "CubeCreate" + GameAttribute.gameAttribute.AddCubeName);
         addEffect.transform.localPosition = new Vector3(position.x + 35, position.y + 45, position.z);

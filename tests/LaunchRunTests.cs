@@ -19,6 +19,8 @@ public class LaunchRunTests : SceneTest
 
 		Assert.True(start.enabled);
 		Assert.Equal(new Vector3(110, -240, 0), Find("MemuPanel/helpButton").transform.localPosition);
+		Assert.Equal(new Vector3(-173, -240, 0), Find("MemuPanel/mallButton").transform.localPosition);
+		Assert.Equal(new Vector3(-114, -240, 0), Find("MemuPanel/likeButton").transform.localPosition);
 		Assert.Equal(Set_GameSate.GameMenu, Game.gameState);
 		Assert.True(Run.TravelDistance > 0);
 		Assert.True(bg.localPosition.x < 0);
@@ -90,6 +92,23 @@ public class LaunchRunTests : SceneTest
 		Assert.Contains("ClickStar", AudioManager.instance.GetComponent<AudioSource>().played);
 		Transform min = TouchManager.Call().transform.GetChild(TouchManager.Call().TouchGroupMin);
 		Assert.InRange(min.localPosition.x - Run.TravelDistance, -45f, 45f);
+
+		// Two cubes within 0.2 s: the first one's creation effect still goes back to the pool.
+		Do("click @+6,6", "click @+7,6", "wait 0.3");
+		Assert.Null(Find("CubeCreate"));
+	}
+
+	// A skipped cut scene stays over: when the run ends soon after, it does not bring the runner back over the
+	// end panel.
+	[Fact]
+	public void SkippedCutSceneStaysClosed()
+	{
+		StartRun(0, 1.3f);
+		Assert.True(Active("CutScencePanel"));
+		Do("click SkipBtn", "hit Player BottomFence", "wait 1.2", "click ResCloseBtn", "wait 4.5");
+		Assert.False(Active("CutScencePanel"));
+		Assert.False(PlayerController.instace.transform.Find("GreenBoy").gameObject.activeSelf);
+		Assert.False(PlayerController.instace.DieStarEffect.activeSelf);
 	}
 
 	// NewbieGuide saved 0, 1 or 2 replays the tutorial (a first launch without coins gets 1000), the coin label

@@ -129,6 +129,13 @@ public class PickupHazardTests : RunSceneTest
 		Assert.NotNull(Find("Good(Clone)"));
 		Assert.All(cubes, c => Assert.Null(Find(c)));
 		Assert.All(rocks, r => Assert.Null(Find(r)));
+
+		// A spike breaks under an added cube too; the bursts of rocks and spike go back to the pool.
+		string spike = Coming("SpikeCube1");
+		Do("hit " + Place(6, 3) + " " + spike + "/Spike", "wait 0.3");
+		Assert.Null(Find(spike));
+		Assert.Null(Find("ExplosionLand"));
+		Assert.Null(Find("dici"));
 	}
 
 	// Job 7: each hazard ends the run; the revive panel comes with the gap to the best score.

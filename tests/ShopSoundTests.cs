@@ -146,7 +146,7 @@ public class ShopSoundTests : SceneTest
 		Assert.Equal("buttonfx", main.played.Last());
 		Assert.Equal("SpikeBroke", shots[0].clip.name);
 		audio.IsPlayVolume(true);
-		Assert.All(shots, s => Assert.Equal(1f, s.volume));
+		Assert.All(shots, s => Assert.Equal(0.6f, s.volume));
 
 		audio.PlayMusicSound("BG2", true);
 		Assert.True(main.isPlaying && main.loop);

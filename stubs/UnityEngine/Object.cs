@@ -142,6 +142,11 @@ namespace UnityEngine
 			var routine = (IEnumerator)Engine.Call(this, methodName, false, null);
 			return routine == null ? null : Engine.StartRoutine(this, routine, methodName);
 		}
+		public Coroutine StartCoroutine(string methodName, object value)
+		{
+			var routine = (IEnumerator)Engine.Call(this, methodName, true, value);
+			return routine == null ? null : Engine.StartRoutine(this, routine, methodName);
+		}
 		public void StopCoroutine(string methodName) { Engine.StopRoutines(r => r.owner == this && r.name == methodName); }
 		public void StopCoroutine(IEnumerator routine) { Engine.StopRoutines(r => r.owner == this && r.body == routine); }
 		public void StopAllCoroutines() { Engine.StopRoutines(r => r.owner == this); }
