@@ -182,8 +182,8 @@ public class BGMoveController : MonoBehaviour {
 
 	void Update () {
 
-		// Also scrolls when gameState equals 0.
-		if (GameAttribute.gameAttribute.gameState == Set_GameSate.GamePlaying || GameAttribute.gameAttribute.gameState == 0)
+		// Also scrolls on the menu.
+		if (GameAttribute.gameAttribute.gameState == Set_GameSate.GamePlaying || GameAttribute.gameAttribute.gameState == Set_GameSate.GameMenu)
 		{
 				// Movement is per frame, not scaled by deltaTime, so scroll speed follows frame
 				// rate.

@@ -34,7 +34,7 @@ public class GameController : MonoBehaviour {
 	private GameObject Player;
 	private int ComboNum;
 	private int oldComboNum;
-	private float ComboTime1;
+	private float ComboTime;
 	private int obstacleNum;
 	private int oldObstacleNum;
 	private float obstacleTime;
@@ -52,7 +52,7 @@ public class GameController : MonoBehaviour {
 	[HideInInspector]
 	public int bol3;
 	public int startTrialGamebol;
-	private bool memuToStartBol;
+	private bool restartBol;
 	private int pauseBtnBol;
 	public float speedAdd = 0.1f;
 	public float speedMax = 5f;
@@ -65,7 +65,7 @@ public class GameController : MonoBehaviour {
 		pausePanelBtnBool = false;
 		ResPanelBtnBool = false;
 		EndPanelBtnBool = false;
-		memuToStartBol = false;
+		restartBol = false;
 		pauseBtnBol = 0;
 		startTrialGamebol = 0;
 	}
@@ -205,7 +205,7 @@ public class GameController : MonoBehaviour {
 		}
 		
 		GameAttribute.gameAttribute.isPlaying = true;
-		if(memuToStartBol){
+		if(restartBol){
 			PlayerChange();
 		}
 		PlayerController.instace.StartGravity ();
@@ -304,11 +304,11 @@ public class GameController : MonoBehaviour {
 		} 
 	}
 
-	public void UpdateBonLabel(int num){
-		BounsSprite.GetComponent<BounsAdd> ().CreateBouns (num);
+	public void UpdateBonLabel(int bonus){
+		BounsSprite.GetComponent<BounsAdd> ().CreateBouns (bonus);
 	}
-	public void UpdateBonLabel(int num, Transform trans){
-		BounsSprite.GetComponent<BounsAdd> ().CreateBouns (num, trans);
+	public void UpdateBonLabel(int bonus, Transform trans){
+		BounsSprite.GetComponent<BounsAdd> ().CreateBouns (bonus, trans);
 	}
 
 	public void UpdateGlodsLabel(){
@@ -321,7 +321,7 @@ public class GameController : MonoBehaviour {
 	/// Example: ten calls 0.3 s apart, then one after 1 s, pays 50.
 	/// </summary>
 	public void UpdateScoreLabel(float addScore){
-		if (Time.time - ComboTime1 > 0.5f) {
+		if (Time.time - ComboTime > 0.5f) {
 			ComboNum = 1;
 			if(oldComboNum >= 14 && oldComboNum < 28){
 				UpdateBonLabel(100);
@@ -338,7 +338,7 @@ public class GameController : MonoBehaviour {
 				ResetStarNum();
 			} 
 		}
-		ComboTime1 = Time.time;
+		ComboTime = Time.time;
 		
 		GameAttribute.gameAttribute.score += (int)addScore;
 		StarLabel.text = GameAttribute.gameAttribute.score.ToString ();
@@ -664,7 +664,7 @@ public class GameController : MonoBehaviour {
 		
 		pauseBtnBol = 2;
 		pausePanelBtnBool = true;
-		memuToStartBol = false;
+		restartBol = false;
 		
 		GameAttribute.gameAttribute.gameState = Set_GameSate.GameMenu;
 		AudioManager.instance.PlayFxSound ("buttonfx");
@@ -685,7 +685,7 @@ public class GameController : MonoBehaviour {
 		// The flag is cleared only when the end panel tween completes, in OverBtnReset.
 		if(EndPanelBtnBool){return;}
 		
-		memuToStartBol = false;
+		restartBol = false;
 		EndPanelBtnBool = true;
 		AudioManager.instance.PlayFxSound ("buttonfx");
 		
@@ -729,23 +729,23 @@ public class GameController : MonoBehaviour {
 	
 	
 	private void PanelOutIn(UIPanel  uipanel,bool isIn,float time = 0.5f){
-		GameObject TweenBackJPanel = uipanel.gameObject;
+		GameObject panelObj = uipanel.gameObject;
 		// Any earlier TweenAlpha is destroyed first so only one fade drives the panel. It fades
 		// between 0.4 and 1.
-		TweenAlpha ta = TweenBackJPanel.gameObject.GetComponent<TweenAlpha>();
+		TweenAlpha ta = panelObj.GetComponent<TweenAlpha>();
 		if(ta!=null)
 		{
 			GameObject.Destroy(ta); 
 		}
 		if(isIn){
-			ta = TweenBackJPanel.gameObject.AddComponent<TweenAlpha>();
+			ta = panelObj.AddComponent<TweenAlpha>();
 			ta.from = 0.4f;
 			ta.to = 1;
 			ta.method = UITweener.Method.Linear;
 			ta.style = UITweener.Style.Once;
 			ta.duration = time;
 		}else{
-			ta = TweenBackJPanel.gameObject.AddComponent<TweenAlpha>();
+			ta = panelObj.AddComponent<TweenAlpha>();
 			ta.from = 1.0f;
 			ta.to = 0.4f;
 			ta.method = UITweener.Method.Linear;
@@ -798,7 +798,7 @@ public class GameController : MonoBehaviour {
 	//暂停按钮reset游戏，没有padding效果
 	public void PauseResetGame(){
 		if(pausePanelBtnBool || pauseBtnBol != 0){return;}
-		memuToStartBol = true;
+		restartBol = true;
 		pausePanelBtnBool = true;
 		AudioManager.instance.PlayFxSound ("buttonfx");
 		AudioManager.instance.PlayMusicSoundOverlap ("BG2", true);
@@ -834,7 +834,7 @@ public class GameController : MonoBehaviour {
 		// The flag is set even when the state is not GameOver. In that case no tween runs and
 		// endPanelBtnReset never clears it.
 		if(EndPanelBtnBool){return;}
-		memuToStartBol = true;
+		restartBol = true;
 		EndPanelBtnBool = true;
 		AudioManager.instance.PlayFxSound ("buttonfx");
 		AudioManager.instance.PlayMusicSoundOverlap ("BG2", true);

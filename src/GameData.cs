@@ -127,9 +127,9 @@ public class GameData : MonoBehaviour
     /// Stored as a plain string with no format checks; LoadCurrentDate returns an empty string
     /// until it is first saved.
     /// </summary>
-    public static void SaveCurrentDate(string name)
+    public static void SaveCurrentDate(string date)
     {
-        PlayerPrefs.SetString("currentdate", name);
+        PlayerPrefs.SetString("currentdate", date);
     }
 
     public static string LoadCurrentDate()

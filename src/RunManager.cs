@@ -277,7 +277,7 @@ public class RunManager : MonoBehaviour
 		// Read front to back with no stage markers. Each stage takes its fixed-count names, then
 		// its unfixed-count names, so the total must equal the sum of columns 2 and 3 of
 		// stagePartsAmount (79 here).
-		string[] fixedMapArr = new string[] {
+		string[] stageMapArr = new string[] {
 			//初始开头
 			"114001",							//--------第一页
 			"119401",
@@ -317,7 +317,7 @@ public class RunManager : MonoBehaviour
 			"113203", "113206", "113207"};
 		//读取所有参数
 		int next = 0;
-		int num = 0;
+		int mapIdx = 0;
 		for (int stageIdx = 0; stageIdx < stageSpeed.Length; ++stageIdx)
 		{
 			int[] fixedMap = new int[stagePartsAmount[stageIdx, 1]];
@@ -328,37 +328,37 @@ public class RunManager : MonoBehaviour
 			{
 				// Linear search for the name's index in MapCache, so "119401" gives 1. A name not
 				// in the cache leaves the slot at 0, which is the first map.
-				foreach (Map temp in MapCache)
+				foreach (Map map in MapCache)
 				{
-					if (false.Equals(temp.Name.Equals(fixedMapArr[next])))
+					if (!map.Name.Equals(stageMapArr[next]))
 					{
-						num++;
+						mapIdx++;
 					}
 					else
 					{
-						fixedMap[i] = num;
+						fixedMap[i] = mapIdx;
 						break;
 					}
 				}
-				// num must restart at 0 before the next name is searched.
-				num = 0;
+				// mapIdx must restart at 0 before the next name is searched.
+				mapIdx = 0;
 				next++;
 			}
 			for (int i = 0; i < stagePartsAmount[stageIdx, 2]; ++i)
 			{
-				foreach (Map temp in MapCache)
+				foreach (Map map in MapCache)
 				{
-					if (false.Equals(temp.Name.Equals(fixedMapArr[next])))
+					if (!map.Name.Equals(stageMapArr[next]))
 					{
-						num++;
+						mapIdx++;
 					}
 					else
 					{
-						unfixedMap[i] = num;
+						unfixedMap[i] = mapIdx;
 						break;
 					}
 				}
-				num = 0;
+				mapIdx = 0;
 				next++;
 			}
 			StageConfig stage = new StageConfig(stageSpeed[stageIdx], stagePartsAmount[stageIdx, 0], stagePartsAmount[stageIdx, 1], fixedMap, unfixedMap);
@@ -373,11 +373,11 @@ public class RunManager : MonoBehaviour
 	/// </summary>
 	public string MapCacheAdd(string name)
 	{
-		Map tmp = new Map(name);
-		if (false == (Resources.Load(name) as TextAsset == null))
-			tmp.DetailedInformation = (Resources.Load(name) as TextAsset).text;
-		MapCache.Add(tmp);
-		return tmp.DetailedInformation;
+		Map map = new Map(name);
+		if (Resources.Load(name) as TextAsset != null)
+			map.DetailedInformation = (Resources.Load(name) as TextAsset).text;
+		MapCache.Add(map);
+		return map.DetailedInformation;
 	}
 
 	//地图推进式地图生成器
@@ -386,7 +386,7 @@ public class RunManager : MonoBehaviour
 		// Runs every frame and emits 90-unit columns until 1350 units (15 columns) are built
 		// beyond the distance travelled. During play the columns come from map text; in state 0
 		// only a ground row is laid.
-		if (true == GameAttribute.gameAttribute.gameState.Equals(Set_GameSate.GamePlaying))
+		if (GameAttribute.gameAttribute.gameState == Set_GameSate.GamePlaying)
 		{
 			while (TravelDistance + 1350 > MapRefalshDistance)
 			{
@@ -430,19 +430,19 @@ public class RunManager : MonoBehaviour
 					}
 					else
 					{
-						System.Collections.Generic.List<int> tmp = new System.Collections.Generic.List<int>();
+						System.Collections.Generic.List<int> candidates = new System.Collections.Generic.List<int>();
 						foreach (int idx in StageConfigCache[GameStage].UnfixedMaps)
 						{
-							if (true.Equals(MapCache[idx].MapHasBeenUsed))
+							if (MapCache[idx].MapHasBeenUsed)
 							{
 								continue;
 							}
-							tmp.Add(idx);
+							candidates.Add(idx);
 						}
 
 						// When every candidate has been used, all flags are cleared and the whole
 						// unfixed list is offered again.
-						if (0 == tmp.Count)
+						if (0 == candidates.Count)
 						{
 							for (int i = 0; i < MapCache.Count; ++i)
 							{
@@ -450,12 +450,11 @@ public class RunManager : MonoBehaviour
 							}
 							foreach (int idx in StageConfigCache[GameStage].UnfixedMaps)
 							{
-								tmp.Add(idx);
+								candidates.Add(idx);
 							}
 						}
 
-						System.Random tmpRandom = new System.Random();
-						localMap = tmp[tmpRandom.Next(tmp.Count)];
+						localMap = candidates[new System.Random().Next(candidates.Count)];
 					}
 
 					MapName = MapCache[localMap].Name;
@@ -566,7 +565,7 @@ public class RunManager : MonoBehaviour
 				MapRefalshDistance += 90;
 			}
 		}
-		else if (0 == (int)GameAttribute.gameAttribute.gameState)
+		else if (Set_GameSate.GameMenu == GameAttribute.gameAttribute.gameState)
 		{
 			while (TravelDistance + 1350 > MapRefalshDistance)
 			{
@@ -608,7 +607,7 @@ public class RunManager : MonoBehaviour
 	void Update()
 	{
 		MapManager();
-		if (true == GameAttribute.gameAttribute.gameState.Equals(Set_GameSate.GamePlaying) || 0 == (int)GameAttribute.gameAttribute.gameState)
+		if (GameAttribute.gameAttribute.gameState == Set_GameSate.GamePlaying || GameAttribute.gameAttribute.gameState == Set_GameSate.GameMenu)
 		{
 			// Moves the whole map root left by a fixed amount per frame. TravelDistance is its
 			// negated x, so cell x positions and TravelDistance share one axis.
@@ -674,14 +673,14 @@ public class RunManager : MonoBehaviour
 				SpawnPool[i - 1].GetComponent<Cube>().StartRockFall();
 			}
 		}
-		int tmplocal = (int)(TravelDistance / 90);
+		int firstColumn = (int)(TravelDistance / 90);
 
 		// Lays 9 ground cells from the snapped column onward, covering the cleared range.
 		for (int i = 0; i < 9; i++)
 		{
 			localTransform = SpawnPool.Spawn("BaseCube");
 			localTransform.tag = "GroundCube";
-			localTransform.localPosition = new Vector3((tmplocal + i) * 90, 180, 0);
+			localTransform.localPosition = new Vector3((firstColumn + i) * 90, 180, 0);
 			localTransform.gameObject.SetActive(true);
 
 			//设置方块属性
@@ -690,7 +689,7 @@ public class RunManager : MonoBehaviour
 				//设置地板深度
 				case "GroundCube":
 					// 8c + 3 is what the per-cell counter gives row 2 of column c.
-					localTransform.GetComponent<Cube>().setCubeType(localTransform.tag, GameAttribute.gameAttribute.scenceMark, (tmplocal + i) * 8 + 3);
+					localTransform.GetComponent<Cube>().setCubeType(localTransform.tag, GameAttribute.gameAttribute.scenceMark, (firstColumn + i) * 8 + 3);
 					break;
 			}
 		}
@@ -745,13 +744,13 @@ public class RunManager : MonoBehaviour
 			}
 		}
 
-		int tmplocal = (int)(TravelDistance / 90) + 1;
+		int firstColumn = (int)(TravelDistance / 90) + 1;
 
 		for (int i = 0; i < 8; i++)
 		{
 			localTransform = SpawnPool.Spawn("BaseCube");
 			localTransform.tag = "GroundCube";
-			localTransform.localPosition = new Vector3((tmplocal + i) * 90, 180, 0);
+			localTransform.localPosition = new Vector3((firstColumn + i) * 90, 180, 0);
 			localTransform.gameObject.SetActive(true);
 
 			//设置方块属性

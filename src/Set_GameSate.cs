@@ -1,6 +1,6 @@
 /// <summary>
-/// The game's states. GameMenu is 0 (RunManager and BGMoveController test state 0 for the menu);
-/// GameIdel shares its value, so an ad that ends in GameIdel counts as started from the menu.
+/// The game's states. GameMenu is 0; GameIdel shares its value, so an ad that ends in GameIdel
+/// counts as started from the menu.
 /// </summary>
 public enum Set_GameSate
 {
