@@ -76,7 +76,7 @@ public class Chest : MonoBehaviour
     /// Random.Range with ints excludes the upper bound, so the index is always inside the chosen
     /// array when it is not empty.
     /// </summary>
-    void returnAwardValue(int awardType)
+    void RanAwardValue(int awardType)
     {
         if(awardType==0)
         {
@@ -144,7 +144,7 @@ public class Chest : MonoBehaviour
         // The type must be rolled before the value, since the value is an index into the array
         // that the type selects.
         RanAwardType();
-        returnAwardValue(ranAwardType);
+        RanAwardValue(ranAwardType);
         setAwardSkin(ranAwardType, ranAwardValue);
     }
 

@@ -21,11 +21,11 @@ public class EndPanelEffect : MonoBehaviour
 
     public UIWidget EndWidget;
     public SkeletonAnimation SkeletonAniCon;
-    private float num1;
-    private float num2;
-    private float num3;
-    private float num4;
-    private float num5;
+    private float distantNum;
+    private float behavaNum;
+    private float goldNum;
+    private float hightscoreNum;
+    private float scoreNum;
 
     /// <summary>
     /// Only Reset and Home are shown, moved to x = -180 and 180 so the pair is centred without the
@@ -50,22 +50,22 @@ public class EndPanelEffect : MonoBehaviour
     /// the previous run. Durations differ, so gold (3.5 s) finishes last.
     /// </summary>
     public void TextTween(float distant,float behava,float gold,float hightscore,float score) {
-        DOTween.To(()=>num1, x=>num1 = x, distant, 2);
-        DOTween.To(()=>num2, x=>num2 = x, behava, 2.5f);
-        DOTween.To(()=>num3, x=>num3 = x, gold, 3.5f);
-        DOTween.To(()=>num4, x=>num4 = x, hightscore, 1.5f);
-        DOTween.To(()=>num5, x=>num5 = x, score, 3);
+        DOTween.To(()=>distantNum, x=>distantNum = x, distant, 2);
+        DOTween.To(()=>behavaNum, x=>behavaNum = x, behava, 2.5f);
+        DOTween.To(()=>goldNum, x=>goldNum = x, gold, 3.5f);
+        DOTween.To(()=>hightscoreNum, x=>hightscoreNum = x, hightscore, 1.5f);
+        DOTween.To(()=>scoreNum, x=>scoreNum = x, score, 3);
         RandomShowChest();
     }
 
     public void Reset() {
         hightScoretran.gameObject.SetActive(false);
 
-        num1 = 0;
-        num2 = 0;
-        num3 = 0;
-        num4 = 0;
-        num5 = 0;
+        distantNum = 0;
+        behavaNum = 0;
+        goldNum = 0;
+        hightscoreNum = 0;
+        scoreNum = 0;
 
         distantlabel.text = string.Empty;
         behavalabel.text = string.Empty;
@@ -79,20 +79,20 @@ public class EndPanelEffect : MonoBehaviour
     /// as 12.
     /// </summary>
     public void ShowText(float distant, float behava, float gold, float hightscore, float score) {
-        distantlabel.text = ((int)num1).ToString();
-        behavalabel.text = ((int)num2).ToString();
-        goldlabel.text = ((int)num3).ToString();
-        hightlabel.text = ((int)num4).ToString();
-        scorelabel.text = ((int)num5).ToString();
+        distantlabel.text = ((int)distantNum).ToString();
+        behavalabel.text = ((int)behavaNum).ToString();
+        goldlabel.text = ((int)goldNum).ToString();
+        hightlabel.text = ((int)hightscoreNum).ToString();
+        scorelabel.text = ((int)scoreNum).ToString();
     }
     
     /// <summary>
-    /// Range(0, 100) gives 0..99, and a &lt;= 10 matches 11 values, about an 11% chance. The chest
+    /// Range(0, 100) gives 0..99, and roll &lt;= 10 matches 11 values, about an 11% chance. The chest
     /// only appears when at least one cube is stored.
     /// </summary>
     public void RandomShowChest() {
-        int a = UnityEngine.Random.Range(0, 100);
-        if (a <= 10&& GameData.getCubeArray().Length > 0) {
+        int roll = UnityEngine.Random.Range(0, 100);
+        if (roll <= 10&& GameData.getCubeArray().Length > 0) {
             AudioManager.instance.PlayFxSound("BrokeJilu");
             EndWidget.alpha = 0;
             EndWidget.gameObject.SetActive(false);
@@ -114,6 +114,6 @@ public class EndPanelEffect : MonoBehaviour
     // Update is called once per frame
     private void Update() {
         // Labels refresh every frame so they follow the running tweens.
-        ShowText(num1, num2, num3, num4, num5);
+        ShowText(distantNum, behavaNum, goldNum, hightscoreNum, scoreNum);
     }
 }

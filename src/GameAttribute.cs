@@ -189,15 +189,15 @@ public class GameAttribute : MonoBehaviour
     public int CalculateHightScore()
     {
         int distant = 0;
-        int hightScore;
-        int RewardValue = 0;
+        int runScore;
+        int gold = 0;
         // The labels must hold plain integers, or int.Parse throws.
         distant = int.Parse(GameController.instace.DisLabel.text);
-        RewardValue = int.Parse(GameController.instace.StarLabel.text);
-        hightScore = (int)((distant * 12) + (RewardValue * ExpressionFactor));
-        if (hightScore < GameData.LoadHScore())
+        gold = int.Parse(GameController.instace.StarLabel.text);
+        runScore = (int)((distant * 12) + (gold * ExpressionFactor));
+        if (runScore < GameData.LoadHScore())
         {
-            return GameData.LoadHScore() - hightScore;
+            return GameData.LoadHScore() - runScore;
         }
         else
         {
@@ -208,19 +208,19 @@ public class GameAttribute : MonoBehaviour
     public void CalculateScore()
     {
         int distant = 0;
-        int hightScore;
+        int runScore;
 
         int gold;
         distant = int.Parse(GameController.instace.DisLabel.text);
         gold= int.Parse(GameController.instace.StarLabel.text);
-        hightScore = (int)((distant * 12) + (gold * ExpressionFactor));
+        runScore = (int)((distant * 12) + (gold * ExpressionFactor));
   
         // Only a strictly higher score is saved and uploaded; a tie is not.
-        if (hightScore > GameData.LoadHScore())
+        if (runScore > GameData.LoadHScore())
         {
             AudioManager.instance.PlayFxSound("BrokeJilu");
-            GameData.SaveHScore(hightScore);
-            SDKMgr.mInstance.UploadScore(hightScore);
+            GameData.SaveHScore(runScore);
+            SDKMgr.mInstance.UploadScore(runScore);
             EndPanelEffect.instace.Play();
         }
         // Best distance is tracked separately from best score, so one can rise without the other.
@@ -291,7 +291,7 @@ public class GameAttribute : MonoBehaviour
         GameController.instace.AddGlods(rewardGold);
         // The record shown is read from PlayerPrefs after any save above, so a new record shows
         // the new value.
-        GameController.instace.EndPanel.gameObject.GetComponent<EndPanelEffect>().TextTween(distant, gold, rewardGold, PlayerPrefs.GetInt("HightScore"), hightScore);
+        GameController.instace.EndPanel.gameObject.GetComponent<EndPanelEffect>().TextTween(distant, gold, rewardGold, PlayerPrefs.GetInt("HightScore"), runScore);
     }
 
     public void Reset()

@@ -7,7 +7,7 @@ public class HelpPanel : MonoBehaviour
 	/// <summary>
 	/// Index of the page being shown, from 0 to 5. helpTexture must hold at least six entries.
 	/// </summary>
-	private int ClickNum;
+	private int PageIndex;
 	public GameObject[] helpTexture;
 	public UIButton CloseButton;
 
@@ -18,44 +18,44 @@ public class HelpPanel : MonoBehaviour
         // instance is set before the panel hides itself, so callers can reach it while it is
         // inactive.
         instance = this;
-        ClickNum = 0;
+        PageIndex = 0;
 		gameObject.SetActive(false);
 	}
 
 	public void LeftButtonClick()
 	{
         AudioManager.instance.PlayFxSound("buttonfx");
-		if (ClickNum > 0)
+		if (PageIndex > 0)
 		{
-			ClickNum--;
+			PageIndex--;
 		}
-		ChangeTexture(ClickNum);
+		ChangeTexture(PageIndex);
 	}
 
 	public void RightButtonClick()
     {
         AudioManager.instance.PlayFxSound("buttonfx");
 		// Stepping past the last page (index 5) closes the panel instead of showing a page.
-		if (ClickNum < 6)
+		if (PageIndex < 6)
 		{
-			ClickNum++;
+			PageIndex++;
 		}
-		if (ClickNum >= 6)
+		if (PageIndex >= 6)
 		{
             CloseHelpPanel();
         }
 		else
 		{
-			ChangeTexture(ClickNum);
+			ChangeTexture(PageIndex);
 		}  
 	}
 
-	private void ChangeTexture(int clickNum)
+	private void ChangeTexture(int pageIndex)
 	{  
 		// Exactly one of the six pages is left active.
 		for (int i = 0; i < 6; i++)
 		{
-			if (clickNum == i)
+			if (pageIndex == i)
 			{
 				helpTexture[i].SetActive(true);
 			}
@@ -79,7 +79,7 @@ public class HelpPanel : MonoBehaviour
 	{
         // Resetting here makes the next opening start from the first page. It also brings back the
         // menu and character that initHelp hid.
-        ClickNum = 0;
+        PageIndex = 0;
 		CloseTextture();
 		gameObject.SetActive(false);
         CloseButton.gameObject.SetActive(false);
@@ -93,7 +93,7 @@ public class HelpPanel : MonoBehaviour
     /// </summary>
     public void initHelp()
     {
-        ClickNum = 0;
+        PageIndex = 0;
         helpTexture[0].SetActive(true);
         CloseButton.gameObject.SetActive(true);
         MemuPanelCon.instance.CloseMemuPanel(false);
@@ -194,17 +194,17 @@ public class MemuPanelCon : MonoBehaviour
         // The tweens are appended one after another at 0.1 s each, so the row finishes in 0.4 s.
         // SetUpdate(true) runs them on unscaled time, so they play even when Time.timeScale is 0.
         Sequence sq = DOTween.Sequence();                
-        Tweener t1 = mallButton.DOLocalMove(AndroidEndPosArr[0], 0.1f).SetAutoKill(true).SetUpdate(true).SetEase(Ease.Linear);
-        Tweener t4 = likeButton.DOLocalMove(AndroidEndPosArr[1], 0.1f).SetAutoKill(true).SetUpdate(true).SetEase(Ease.Linear);
-        Tweener t2 = MisButton.DOLocalMove(AndroidEndPosArr[2], 0.1f).SetAutoKill(true).SetUpdate(true).SetEase(Ease.Linear);
-        // TweenClose fires from t3's OnComplete and again from the appended callback. The second
-        // call only sets the same state again.
-        Tweener t3 = helpButton.DOLocalMove(AndroidEndPosArr[3], 0.1f).SetAutoKill(true).SetUpdate(true).SetEase(Ease.Linear).OnComplete(TweenClose);  
+        Tweener mallTween = mallButton.DOLocalMove(AndroidEndPosArr[0], 0.1f).SetAutoKill(true).SetUpdate(true).SetEase(Ease.Linear);
+        Tweener likeTween = likeButton.DOLocalMove(AndroidEndPosArr[1], 0.1f).SetAutoKill(true).SetUpdate(true).SetEase(Ease.Linear);
+        Tweener misTween = MisButton.DOLocalMove(AndroidEndPosArr[2], 0.1f).SetAutoKill(true).SetUpdate(true).SetEase(Ease.Linear);
+        // TweenClose fires from helpTween's OnComplete and again from the appended callback. The
+        // second call only sets the same state again.
+        Tweener helpTween = helpButton.DOLocalMove(AndroidEndPosArr[3], 0.1f).SetAutoKill(true).SetUpdate(true).SetEase(Ease.Linear).OnComplete(TweenClose);  
 
-        sq.Append(t1);
-        sq.Append(t4);
-        sq.Append(t2);
-        sq.Append(t3).AppendCallback(TweenClose);
+        sq.Append(mallTween);
+        sq.Append(likeTween);
+        sq.Append(misTween);
+        sq.Append(helpTween).AppendCallback(TweenClose);
     }
 
     void TweenClose()
@@ -220,18 +220,18 @@ public class MemuPanelCon : MonoBehaviour
         btnMask.gameObject.SetActive(true);
         
         Sequence sq = DOTween.Sequence();
-        Tweener t1 = mallButton.DOLocalMove(AndroidStartPosArr[0], 0.1f).SetAutoKill(true).SetUpdate(true).SetEase(Ease.Linear);
-        Tweener t4 = likeButton.DOLocalMove(AndroidStartPosArr[1], 0.1f).SetAutoKill(true).SetUpdate(true).SetEase(Ease.Linear);
-        Tweener t2 = MisButton.DOLocalMove(AndroidStartPosArr[2], 0.1f).SetAutoKill(true).SetUpdate(true).SetEase(Ease.Linear);
-        // t3's OnComplete calls TweenClose and re-enables StartButton. The sequence's TweenClose1
-        // runs after it, so the button ends hidden.
-        Tweener t3 = helpButton.DOLocalMove(AndroidStartPosArr[3], 0.1f).SetAutoKill(true).SetUpdate(true).SetEase(Ease.Linear).OnComplete(TweenClose);
+        Tweener mallTween = mallButton.DOLocalMove(AndroidStartPosArr[0], 0.1f).SetAutoKill(true).SetUpdate(true).SetEase(Ease.Linear);
+        Tweener likeTween = likeButton.DOLocalMove(AndroidStartPosArr[1], 0.1f).SetAutoKill(true).SetUpdate(true).SetEase(Ease.Linear);
+        Tweener misTween = MisButton.DOLocalMove(AndroidStartPosArr[2], 0.1f).SetAutoKill(true).SetUpdate(true).SetEase(Ease.Linear);
+        // helpTween's OnComplete calls TweenClose and re-enables StartButton. The sequence's
+        // TweenClose1 runs after it, so the button ends hidden.
+        Tweener helpTween = helpButton.DOLocalMove(AndroidStartPosArr[3], 0.1f).SetAutoKill(true).SetUpdate(true).SetEase(Ease.Linear).OnComplete(TweenClose);
          
 
-        sq.Append(t1);
-        sq.Append(t4);
-        sq.Append(t2);
-        sq.Append(t3).AppendCallback(TweenClose1);
+        sq.Append(mallTween);
+        sq.Append(likeTween);
+        sq.Append(misTween);
+        sq.Append(helpTween).AppendCallback(TweenClose1);
     }
 
     void TweenClose1()
@@ -241,20 +241,20 @@ public class MemuPanelCon : MonoBehaviour
         btnMask.gameObject.SetActive(false);
     }
 
-    public void CloseMemuPanel(bool bol)
+    public void CloseMemuPanel(bool active)
     {
-        gameObject.SetActive(bol);
+        gameObject.SetActive(active);
     }
 
-    public void showWatchTvBtn(bool bol)
+    public void showWatchTvBtn(bool show)
     {
         // Acts only in the GameOver state; in other states the button is left as it was.
         if (GameAttribute.gameAttribute.gameState == Set_GameSate.GameOver)
         {
-            // While the reward panel is open, the button stays hidden whatever bol is.
+            // While the reward panel is open, the button stays hidden whatever show is.
             if (!JiangliPanel.activeSelf)
             {
-                getCoinBtn.gameObject.SetActive(bol);
+                getCoinBtn.gameObject.SetActive(show);
             }
             else
             {

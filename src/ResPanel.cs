@@ -76,10 +76,10 @@ public class ResPanel : MonoBehaviour
 
 
 
-    public void showTvButton(bool bol)
+    public void showTvButton(bool show)
     {
-        wtvButton.enabled = bol;
-        if (bol)
+        wtvButton.enabled = show;
+        if (show)
         {
             ShakeWtvButton();
         }

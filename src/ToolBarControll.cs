@@ -215,14 +215,14 @@ public class ToolBarControll : MonoBehaviour
     IEnumerator mangetBtnEffect(float time) {
         // Keeps the starting duration so fillAmount falls linearly from 1 to 0. With a duration of
         // 10, after 2.5 seconds the fill is 0.75.
-        float Temptime = 0;  //用来计数时间
-        Temptime = time;     //复制时间
+        float totalTime = 0;  //用来计数时间
+        totalTime = time;     //复制时间
         mask1.fillAmount = 1f;
         while (time > 0)
         {
             // Uses scaled deltaTime, so the mask freezes while the game is paused.
             time = time - Time.deltaTime * 1;
-            mask1.fillAmount = time / Temptime;
+            mask1.fillAmount = time / totalTime;
             yield return 0;
         }
     }
