@@ -9,18 +9,18 @@ public class AboveTrigger1 : MonoBehaviour {
 	/// <summary>
 	/// First instance to wake wins; later instances are ignored by Call.
 	/// </summary>
-	private static AboveTrigger1 CommunalAboveTrigger;
+	private static AboveTrigger1 CommunalAboveTrigger1;
 
 	public static AboveTrigger1 Call()
 	{
-		return CommunalAboveTrigger;
+		return CommunalAboveTrigger1;
 	}
 
 	void Awake()
 	{
-		if(CommunalAboveTrigger == null)
+		if(CommunalAboveTrigger1 == null)
 		{
-			CommunalAboveTrigger = this;
+			CommunalAboveTrigger1 = this;
 		}
 	}
 

@@ -158,15 +158,15 @@ public class BGMoveController : MonoBehaviour {
 		}
 	}
 
-	private void AtlasChange(Texture2D[] atlas)
+	private void AtlasChange(Texture2D[] textures)
 	{
 		// Index 0 is the back view, 1 both distant strips, 2 both bottom strips.
-		_backView.gameObject.GetComponent<UITexture>().mainTexture = atlas[0];
-		_DistantView.gameObject.GetComponent<UITexture>().mainTexture = atlas[1];
-		_DistantView1.gameObject.GetComponent<UITexture>().mainTexture = atlas[1];
+		_backView.gameObject.GetComponent<UITexture>().mainTexture = textures[0];
+		_DistantView.gameObject.GetComponent<UITexture>().mainTexture = textures[1];
+		_DistantView1.gameObject.GetComponent<UITexture>().mainTexture = textures[1];
 
-		_BottomView.gameObject.GetComponent<UITexture>().mainTexture = atlas[2];
-		_BottomView1.gameObject.GetComponent<UITexture>().mainTexture = atlas[2];
+		_BottomView.gameObject.GetComponent<UITexture>().mainTexture = textures[2];
+		_BottomView1.gameObject.GetComponent<UITexture>().mainTexture = textures[2];
 
 	}
 

@@ -9,30 +9,30 @@ public class BounsAdd : MonoBehaviour {
 
 	public void CreateBouns(int Score)
 	{
-		GameObject bounsce = (GameObject)Object.Instantiate(Bouns,transform.position,Quaternion.identity);
-		bounsce.transform.parent = transform;
-		bounsce.transform.localScale = new Vector3(1.2f,1.2f,1);
+		GameObject bounsObj = (GameObject)Object.Instantiate(Bouns,transform.position,Quaternion.identity);
+		bounsObj.transform.parent = transform;
+		bounsObj.transform.localScale = new Vector3(1.2f,1.2f,1);
 		// The prefab must have a TextLabel child with a UILabel or this throws.
-		bounsce.transform.FindChild ("TextLabel").GetComponent<UILabel> ().text = "+" + Score.ToString();
+		bounsObj.transform.FindChild ("TextLabel").GetComponent<UILabel> ().text = "+" + Score.ToString();
 
 		// On completion only this pop-up is destroyed.
-		bounsce.transform.DOScale (new Vector3 (1f, 1f, 1f), 0.5f).SetEase (Ease.Linear).SetAutoKill (true).OnComplete (() => Destroy (bounsce));
+		bounsObj.transform.DOScale (new Vector3 (1f, 1f, 1f), 0.5f).SetEase (Ease.Linear).SetAutoKill (true).OnComplete (() => Destroy (bounsObj));
 
 	}
 
 	public void CreateBouns(int Score, Transform postrans)
 	{
-		GameObject bounsce = (GameObject)Object.Instantiate(Bouns,transform.position,Quaternion.identity);
+		GameObject bounsObj = (GameObject)Object.Instantiate(Bouns,transform.position,Quaternion.identity);
 		// Parent is three levels above postrans, which needs that depth of hierarchy.
-		bounsce.transform.parent = postrans.parent.parent.parent;
+		bounsObj.transform.parent = postrans.parent.parent.parent;
 		// Offset a little left and up from the target, e.g. target at (1, 2) gives (0.88, 2.12).
-		bounsce.transform.position = new Vector3 (postrans.position.x - 0.12f, postrans.position.y + 0.12f, postrans.position.z);
-		bounsce.transform.localScale = new Vector3(1.2f,1.2f,1);
-		bounsce.transform.FindChild ("TextLabel").GetComponent<UILabel> ().text = "+" + Score.ToString();
+		bounsObj.transform.position = new Vector3 (postrans.position.x - 0.12f, postrans.position.y + 0.12f, postrans.position.z);
+		bounsObj.transform.localScale = new Vector3(1.2f,1.2f,1);
+		bounsObj.transform.FindChild ("TextLabel").GetComponent<UILabel> ().text = "+" + Score.ToString();
 
-		bounsce.transform.DOScale (new Vector3 (1f, 1f, 1f), 0.5f).SetEase (Ease.Linear).SetAutoKill (true);
+		bounsObj.transform.DOScale (new Vector3 (1f, 1f, 1f), 0.5f).SetEase (Ease.Linear).SetAutoKill (true);
 		// Destroyed after 0.6s, just after the 0.5s tween ends.
-		DestorySelf(bounsce);
+		DestorySelf(bounsObj);
 		
 	}
 
@@ -40,8 +40,8 @@ public class BounsAdd : MonoBehaviour {
 		NGUITools.DestroyChildren (transform);
 	}
 
-	public void DestorySelf(GameObject obj)
+	public void DestorySelf(GameObject bounsObj)
 	{
-		Destroy (obj, 0.6f);
+		Destroy (bounsObj, 0.6f);
 	}
 }

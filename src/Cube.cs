@@ -490,21 +490,21 @@ public class Cube : MonoBehaviour
     {
         bool isLoop = true;
         useAbsorb = true;
-        float dist = 0f;
+        float stopDistance = 0f;
         while (isLoop)
         {
             if (GameAttribute.gameAttribute.sprintBool == true)
             {
                 this.transform.position = Vector3.Lerp(this.transform.position, targetObj.transform.position, GameAttribute.gameAttribute.speed * 0.8f * Time.smoothDeltaTime);
-                dist = 0.03f;
+                stopDistance = 0.03f;
             }
             else
             {
                 this.transform.position = Vector3.Lerp(new Vector3(this.transform.position.x - 0.05f, this.transform.position.y, this.transform.position.z), targetObj.transform.position, GameAttribute.gameAttribute.speed * 1.5f * Time.smoothDeltaTime);
-                dist = 0.015f;
+                stopDistance = 0.015f;
             }
 
-            if (Vector3.Distance(this.transform.position, targetObj.transform.position) <= dist)
+            if (Vector3.Distance(this.transform.position, targetObj.transform.position) <= stopDistance)
             {
                 isLoop = false;
             }

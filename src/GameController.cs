@@ -420,9 +420,9 @@ public class GameController : MonoBehaviour {
 		pauseBtnBol = 1;
 		ClosePausePanel (false);
 	}
-	public void ClosePausePanel(bool bol){
+	public void ClosePausePanel(bool isBackHome){
 		
-		if(!bol){
+		if(!isBackHome){
 			ToolBar.GetComponent<ToolBarControll>().showToolTween();
 			ToolBar.GetComponent<ToolBarControll>().showPauseLeftToolTween();
 			PausePanel.transform.DOMove(new Vector3(0,2,0),1.0f).SetUpdate(true).SetEase(Ease.InOutBack).OnComplete(ClosePauseCom);

@@ -144,9 +144,9 @@ public class PlayerController : MonoBehaviour
         myTransform.Find("FrontTrigger").localPosition = new Vector3(myLead, 0, 0);
     }
 
-    public void SetGraviTest(float gra)
+    public void SetGraviTest(float gravity)
     {
-        GravityValue = gra;
+        GravityValue = gravity;
     }
 
     /// <summary>
@@ -281,14 +281,14 @@ public class PlayerController : MonoBehaviour
     }
 
 
-    public void setGreenBoy(bool bol)
+    public void setGreenBoy(bool active)
     {
-        GreenBoyTra.gameObject.SetActive(bol);
+        GreenBoyTra.gameObject.SetActive(active);
         // The star effect over the fallen player is toggled only after game over; during play only
         // the model changes.
         if (GameAttribute.gameAttribute.gameState == Set_GameSate.GameOver)
         {
-            if (bol)
+            if (active)
             {
                 DieStarEffect.SetActive(true);
             }

@@ -29,7 +29,7 @@ public class Spike : MonoBehaviour
 	// Update is called once per frame
 	void Update()
 	{
-		if (true == GameAttribute.gameAttribute.gameState.Equals(Set_GameSate.GamePlaying))
+		if (GameAttribute.gameAttribute.gameState == Set_GameSate.GamePlaying)
 		{
 			// During play the animation is restarted whenever it is not running.
 			if (1 != SpikeStates)
@@ -43,7 +43,7 @@ public class Spike : MonoBehaviour
 				SpikeReset();
 			}
 		}
-		else if (true == GameAttribute.gameAttribute.gameState.Equals(Set_GameSate.GameOver))
+		else if (GameAttribute.gameAttribute.gameState == Set_GameSate.GameOver)
 		{
 			SpikeStates = 2;
 		}
@@ -104,7 +104,7 @@ public class Spike : MonoBehaviour
 	}
 	void OnTriggerEnter(Collider other)
 	{
-		if (true == GameAttribute.gameAttribute.gameState.Equals(Set_GameSate.GamePlaying))
+		if (GameAttribute.gameAttribute.gameState == Set_GameSate.GamePlaying)
 		{
 			// Sprinting ignores spikes. When invincible, the hit costs a hold and removes the
 			// spike instead of ending the game.

@@ -6,7 +6,7 @@ public class TimerManager
 	/// <summary>
 	/// Static, so keys are shared across the whole game.
 	/// </summary>
-	private static Dictionary<string, TimerItem> dictList = new Dictionary<string, TimerItem>();
+	private static Dictionary<string, TimerItem> timerItems = new Dictionary<string, TimerItem>();
 
 	//根据timerKey，切换计时器的参数，等下次启动的时候使用
 	public static void Register(string timerKey, int totalNum, float delayTime, System.Action<int> callback, System.Action endCallback)
@@ -15,14 +15,14 @@ public class TimerManager
 		// new key creates a GameObject named after it.
 		TimerItem timerItem = null;
 		//先判断是否存在
-		if (!dictList.ContainsKey(timerKey))
+		if (!timerItems.ContainsKey(timerKey))
 		{
 			timerItem = new GameObject { name = timerKey }.AddComponent<TimerItem>();
-			dictList.Add(timerKey, timerItem);
+			timerItems.Add(timerKey, timerItem);
 		}
 		else
 		{
-			timerItem = dictList[timerKey];
+			timerItem = timerItems[timerKey];
 		}
 
 		if (timerItem != null)
@@ -33,16 +33,16 @@ public class TimerManager
 
 	public static void UnRegister(string timerKey)
 	{
-		if (!dictList.ContainsKey(timerKey))
+		if (!timerItems.ContainsKey(timerKey))
 			return;
-		TimerItem timerItem = dictList[timerKey];
+		TimerItem timerItem = timerItems[timerKey];
 		if (timerItem != null)
 		{
 			timerItem.Stop();
 			// Destroying the GameObject and dropping the key lets the same key be registered
 			// afresh.
 			MonoBehaviour.Destroy(timerItem.gameObject);
-			dictList.Remove(timerKey);
+			timerItems.Remove(timerKey);
 		}
 	}
 }

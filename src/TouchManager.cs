@@ -49,8 +49,8 @@ public class TouchManager : MonoBehaviour {
 		gameObject.SetActive (false);
 	}
 
-    public void SetActive(bool bol){
-        gameObject.SetActive  (bol);
+    public void SetActive(bool active){
+        gameObject.SetActive  (active);
     }
 
 	void ScriptInitialize () {
@@ -142,37 +142,37 @@ public class TouchManager : MonoBehaviour {
     private System.Collections.IEnumerator InitEffect(Vector3 position)
     {
         // Each run keeps its own effect, so a second cube within 0.2 s does not take over the first's.
-        Transform addEffect = RunManager.Call().SpawnPool.Spawn("CubeCreate");
+        Transform createEffect = RunManager.Call().SpawnPool.Spawn("CubeCreate");
         //效果
-        setCubeEffect(addEffect, "CubeCreate" + GameAttribute.gameAttribute.AddCubeName);
-        addEffect.transform.localPosition = new Vector3(position.x + 35, position.y + 45, position.z);
-        addEffect.FindChild("CubeCreate" + GameAttribute.gameAttribute.AddCubeName).GetComponent<ParticleSystem>().Play();
+        setCubeEffect(createEffect, "CubeCreate" + GameAttribute.gameAttribute.AddCubeName);
+        createEffect.transform.localPosition = new Vector3(position.x + 35, position.y + 45, position.z);
+        createEffect.FindChild("CubeCreate" + GameAttribute.gameAttribute.AddCubeName).GetComponent<ParticleSystem>().Play();
         yield return new WaitForSeconds(0.2f);
         // Despawns only if the spawned object is still named CubeCreate after the wait.
-        if (addEffect.name == "CubeCreate")
+        if (createEffect.name == "CubeCreate")
         {
-            addEffect.FindChild("CubeCreate" + GameAttribute.gameAttribute.AddCubeName).GetComponent<ParticleSystem>().Stop();
-            RunManager.Call().SpawnPool.Despawn(addEffect);
+            createEffect.FindChild("CubeCreate" + GameAttribute.gameAttribute.AddCubeName).GetComponent<ParticleSystem>().Stop();
+            RunManager.Call().SpawnPool.Despawn(createEffect);
         }
     }
 	
     //设置特效
-    private void setCubeEffect(Transform cubeObj, string cubeName)
+    private void setCubeEffect(Transform effectObj, string effectName)
     {
         // The effect prefab holds CubeCreate1 to CubeCreate8. All are hidden first so only the
         // current colour shows.
         for (int i = 1; i <= 8; i++)
         {
             //如果颜色数值是对应正确的话
-            if (cubeObj.FindChild("CubeCreate" + i).gameObject.activeSelf)
+            if (effectObj.FindChild("CubeCreate" + i).gameObject.activeSelf)
             {
                 //休眠组件
-                cubeObj.FindChild("CubeCreate" + i).gameObject.SetActive(false);
+                effectObj.FindChild("CubeCreate" + i).gameObject.SetActive(false);
             }
 
         }
         //显示组件
-        cubeObj.FindChild(cubeName).gameObject.SetActive(true);
+        effectObj.FindChild(effectName).gameObject.SetActive(true);
     }
 
 }
